@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Text;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using daltavik.Controls.ffPlayer;
+using static daltavik.Controls.ffPlayer;
 using daltavik.Controls;
 using System.IO;
 using System.Windows.Forms;
-using daltavik.Controls.SafeServ;
 using System.Security.Cryptography;
 using System.Diagnostics;
 
@@ -119,7 +118,7 @@ namespace PublicUntility
         public static int DefaultWidth = 720;
         public static int DefaultHeight = 540;
 
-        public static UtilityHelper.DVDMenuInfo selectDVDMenuInfo = null;
+        public static UtilityHelper.DVDMenuInfo? selectDVDMenuInfo = null;
 
         public static DECODER_INFO decorderInfo;
         public static MediaItem currMediaItem;
@@ -431,7 +430,7 @@ namespace PublicUntility
                     {
                         // Recursion runs before the file copy, and File.Copy does not overwrite,
                         // so an existing target file throws, is logged, and ends the copy.
-                        CopyFiles(d, varToDirectory + d.Substring(d.LastIndexOf("\\")));
+                        CopyFiles(d, varToDirectory + "\\" + Path.GetFileName(d));
                     }
                 }
                 string[] files = Directory.GetFiles(varFromDirectory);
@@ -439,7 +438,7 @@ namespace PublicUntility
                 {
                     foreach (string s in files)
                     {
-                        File.Copy(s, varToDirectory + s.Substring(s.LastIndexOf("\\")));
+                        File.Copy(s, varToDirectory + "\\" + Path.GetFileName(s));
 
                     }
                 }

@@ -25,7 +25,7 @@ namespace PublicUntility
             {
                 T tmp = (T)Marshal.PtrToStructure(p, typeof(T));
                 ls.Add(tmp);
-                p = new IntPtr(p.ToInt32() + Marshal.SizeOf(typeof(T)));
+                p = new IntPtr(p.ToInt64() + Marshal.SizeOf(typeof(T)));
             }
             return ls;
 

@@ -5,7 +5,7 @@ using System.IO;
 using daltavik.Controls;
 using daltavik.Controls.EditControls;
 using System.Runtime.InteropServices;
-using daltavik.Controls.ffPlayer;
+using static daltavik.Controls.ffPlayer;
 
 namespace PublicUntility
 {
@@ -170,8 +170,8 @@ namespace PublicUntility
                         track.FileName = TrimString(mediaItems[i].FileName, Encoding.Unicode.GetByteCount(mediaItems[i].FileName));
                         // The offset uses track.Cbsize, while SetPlayStyle and getItem use
                         // Marshal.SizeOf. The two must be equal or the items will be read from the
-                        // wrong addresses. ToInt32 assumes the address fits in 32 bits.
-                        IntPtr p = new IntPtr(_pMediaItemsArray.ToInt32() + track.Cbsize * i);
+                        // wrong addresses. ToInt64 keeps 64-bit addresses whole.
+                        IntPtr p = new IntPtr(_pMediaItemsArray.ToInt64() + track.Cbsize * i);
                         Marshal.StructureToPtr(track, p, false);
                     }
                 }
@@ -356,7 +356,7 @@ namespace PublicUntility
                         continue;
                     }
                 }
-                IntPtr pMediaItemsArray = new IntPtr(_pMediaItemsArray.ToInt32() + Marshal.SizeOf(typeof(MediaItem)) * i);
+                IntPtr pMediaItemsArray = new IntPtr(_pMediaItemsArray.ToInt64() + Marshal.SizeOf(typeof(MediaItem)) * i);
                 // Each pass keeps the stored item's start and end positions, then writes the
                 // caller's other settings over the stored item.
                 MediaItem _mediaItem = (MediaItem)Marshal.PtrToStructure(pMediaItemsArray, typeof(MediaItem));
@@ -395,7 +395,7 @@ namespace PublicUntility
             MediaItem _mediaItem = new MediaItem();
             // The index is not checked against _mediaItemsArrayNum. It must be within the list and
             // the list must still be allocated.
-            IntPtr pMediaItemsArray = new IntPtr(_pMediaItemsArray.ToInt32() + Marshal.SizeOf(typeof(MediaItem)) * ArrayIndex);
+            IntPtr pMediaItemsArray = new IntPtr(_pMediaItemsArray.ToInt64() + Marshal.SizeOf(typeof(MediaItem)) * ArrayIndex);
             _mediaItem = (MediaItem)Marshal.PtrToStructure(pMediaItemsArray, typeof(MediaItem));
             
             return _mediaItem;

@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using daltavik.Controls.ffPlayer;
+using static daltavik.Controls.ffPlayer;
 using System.Runtime.InteropServices;
 using daltavik.Controls;
 using System.IO;

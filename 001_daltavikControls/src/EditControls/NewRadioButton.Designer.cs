@@ -1,0 +1,10 @@
+namespace daltavik.Controls.EditControls
+{
+	partial class NewRadioButton
+	{
+		/// <summary>
+		/// 必需的设计器变量。
+		/// </summary>
+		private System.ComponentModel.IContainer components = null;
+	}
+}
