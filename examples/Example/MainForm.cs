@@ -27,7 +27,7 @@ namespace Example
         public MainForm(string[] files)
         {
             Text = "Example";
-            ClientSize = new Size(800, 420);
+            ClientSize = new Size(830, 420);
 
             menu.Location = new Point(0, 0);
             menu.ItemImagesA = Images(Color.White, Color.LightYellow, Color.LightSkyBlue, 211, 54);
@@ -63,7 +63,7 @@ namespace Example
             codeBox.SetBounds(610, 310, 160, 20);
             AddButton("Register", 450, 335, Register);
             statusLabel.SetBounds(450, 365, 340, 20);
-            var buyLabel = new Label { Bounds = new Rectangle(240, 395, 550, 20), Text = BuyInfo.getBuyNowUrl(true) };
+            var buyLabel = new Label { Location = new Point(240, 395), AutoSize = true, Text = BuyInfo.getBuyNowUrl(true) };
 
             Controls.AddRange(new Control[] { menu, sideBar, videoPanel, progressBar, nameBox, codeBox, statusLabel, buyLabel });
             Load += (s, e) => { foreach (string file in files) AddClip(Path.GetFullPath(file)); };
@@ -141,6 +141,7 @@ namespace Example
             ThumbnailManager.CreateScreenshot(ParamLists.ListFileInfo);
             if (!Interface.JudgeDisc()) return;
             string folder = Path.Combine(ParamLists.ConvertPath, "Burn");
+            if (Directory.Exists(folder)) Directory.Delete(folder, true);
             Directory.CreateDirectory(folder);
             foreach (FileItemInfo file in ParamLists.ListFileInfo.GetData())
                 File.Copy(file.FileName, Path.Combine(folder, Path.GetFileName(file.FileName)), true);
@@ -152,7 +153,7 @@ namespace Example
         void Register()
         {
             int state = RegistInfo.NativeMethods.CheckRegCode(nameBox.Text, codeBox.Text);
-            statusLabel.Text = "Registration status: " + state + (ParamLists.IsRegist == 0 ? " (registered)" : " (not registered)");
+            statusLabel.Text = "Registration status: " + state + (state == RegistInfo.NativeConstants.REGISTER_STATUS_REGISTERED ? " (registered)" : " (not registered)");
         }
     }
 }
