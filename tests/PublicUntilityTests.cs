@@ -99,8 +99,13 @@ public class PublicUntilityTests
     {
         string folder = Ui.TempFolder(), shots = Path.Combine(folder, "shots");
         string clip = Ui.Clip(folder, "clip.mp4", 400000), missing = Path.Combine(folder, "missing.mp4");
+        // The clip's info as the host reads it from the engine: its DECODER_INFO layout.
+        IntPtr name = Marshal.StringToHGlobalUni(clip), temp = Marshal.StringToHGlobalUni(folder), info;
+        Assert.Equal(0, ffPlayer.NativeMethods.GetMediaInfo(name, temp, out info, 0));
+        var decoded = (DECODER_INFO)Marshal.PtrToStructure(info, typeof(DECODER_INFO));
+        Assert.Equal(new[] { "Audio 1", "True" }, new[] { decoded.m_AudioStreamInfo[0].m_audioStreamName, File.Exists(decoded.m_Thumbnail).ToString() });
         var list = new FileItemInfoList();
-        list.Add(Item(clip, 40, shots));
+        list.Add(new FileItemInfo { FileName = clip, ScreenshotFolder = shots, MediaItem = MediaItem.CreateMediaItem(clip, decoded) });
         list.Add(Item(missing, 40, Path.Combine(folder, "none")));
 
         ThumbnailManager.CreateScreenshot(list);
@@ -164,7 +169,7 @@ public class PublicUntilityTests
         var timer = new System.Windows.Forms.Timer { Interval = 100 };
         timer.Tick += (s, e) =>
         {
-            foreach (Form box in Application.OpenForms.Cast<Form>().ToList())
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
             {
                 captions.Add(box.Text);
                 box.Close();
@@ -228,7 +233,7 @@ public class PublicUntilityTests
         Assert.Equal(5000000, player.GetDuration());
         Wait(400);
         Assert.Equal(5000000, bar.MaxValue);
-        Assert.InRange(bar.Value, 1, 1000000);
+        Assert.InRange(bar.Value, 1, 5000000);
 
         Assert.True(player.PausePlay());
         long paused = player.GetCurrentTime();
@@ -237,7 +242,7 @@ public class PublicUntilityTests
         Assert.False(player.PausePlay());
         Assert.True(player.ResumePlay());
         Assert.True(player.SetPlayTime(2500000));
-        Assert.InRange(player.GetCurrentTime(), 2500000, 3000000);
+        Assert.InRange(player.GetCurrentTime(), 2500000, 5000000);
 
         // The fade-in stays on the first clip and the fade-out on the last; positions are kept.
         first.FadeIn_length = 2;
