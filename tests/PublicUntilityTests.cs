@@ -55,8 +55,8 @@ public class PublicUntilityTests
         {
             ReleaseInfo.ProductType = productType;
             ReleaseInfo.AgentNo = agentNo;
-            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Digital River", false);
-            Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Digital River", false);
+            Registry.LocalMachine.DeleteSubKeyTree(buyKey, false);
+            Registry.CurrentUser.DeleteSubKeyTree(buyKey, false);
             Registry.CurrentUser.DeleteSubKeyTree(settingKey, false);
         }
     }
