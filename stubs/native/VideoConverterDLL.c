@@ -114,6 +114,12 @@ static int write_bmp(const char *path, int w, int h, uint32_t hash, int64_t time
     return fclose(f) == 0 ? 0 : FAILED;
 }
 
+/* Items lie back to back, each as long as the first one's cbsize says, as VideoPlay writes them. */
+static const MediaItem *item_at(const MediaItem *items, int i)
+{
+    return (const MediaItem *)((const char *)items + (size_t)items[0].cbsize * i);
+}
+
 static DecoderInfo media_info;
 
 static int fill_info(const uint16_t *fileName, uint32_t *hash)
@@ -194,7 +200,7 @@ int VideoConverter_ConvertOnCurThread(Converter *converter, const MediaItem *ite
     int64_t step = 1000000LL * opt->frameDen / opt->frameNum;
     int index = 1;
     for (int i = 0; i < count; i++) {
-        const MediaItem *item = (const MediaItem *)((const char *)items + (size_t)items[0].cbsize * i);
+        const MediaItem *item = item_at(items, i);
         int64_t size;
         char name[1024];
         to_path(item->fileName, 260, name, sizeof name);
@@ -242,7 +248,7 @@ int VideoConverter_Render(const MediaItem *items, void *hParent, int width, int 
     if (!items || items[0].cbsize < (int)sizeof(MediaItem)) return RENDER_MEDIAITEM_SIZE;
     total_us = 0;
     for (int i = 0; i < count; i++) {
-        const MediaItem *item = (const MediaItem *)((const char *)items + (size_t)items[0].cbsize * i);
+        const MediaItem *item = item_at(items, i);
         if (item->cbsize != items[0].cbsize) return RENDER_MEDIAITEM_SIZE;
         total_us += item->endPos - item->startPos;
     }
