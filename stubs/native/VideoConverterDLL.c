@@ -219,8 +219,6 @@ int VideoConverter_ConvertOnCurThread(Converter *converter, const MediaItem *ite
 /* The renderer's clock. */
 static int rendering = 0, paused = 0;
 static int64_t total_us = 0, base_us = 0, started_at = 0;
-static int crop[4];
-static void *message_window = NULL;
 
 static int64_t now_us(void)
 {
@@ -290,14 +288,13 @@ int VideoConverter_Abort(void)
     return 0;
 }
 
+/* The renderer draws nothing, so the crop is only checked. */
 int VideoConverter_Render_SetCrop(int x, int y, int width, int height)
 {
-    if (width < 0 || height < 0) return FAILED;
-    crop[0] = x; crop[1] = y; crop[2] = width; crop[3] = height;
-    return 0;
+    return width < 0 || height < 0 ? FAILED : 0;
 }
 
+/* The stand-in sends no messages, so the window is not kept. */
 void VideoConverter_SetMsgHWND(void *hwnd)
 {
-    message_window = hwnd;
 }
