@@ -70,6 +70,20 @@ public class ControlsTests
         menu.ClearAll();
         Assert.Empty(menu.GetItemList());
         form.Close();
+
+        // Removing the first item selects the next one; after the delete button, DelItem removes
+        // the item that button selected.
+        menu = Ui.MenuWithClips(4, out form, out clips);
+        menu.PlayStop += (path, type) => played = path;
+        Ui.Mouse(menu.GetItemList()[0], "OnMouseDown", 100, 10);
+        menu.DelItem();
+        Assert.Equal(clips[1], played);
+        Assert.Same(menu.GetItemList()[0], menu.CurrMenuItem);
+        Ui.Mouse(menu.GetItemList()[2], "OnMouseDown", 100, 10);
+        menu.ClearFile_Btn_Click(null, EventArgs.Empty);
+        menu.DelItem();
+        Assert.Equal(new[] { clips[1] }, menu.GetItemList().Select(i => i.Caption));
+        form.Close();
     }
 
     [Fact]
@@ -100,7 +114,8 @@ public class ControlsTests
 
     static void Send(CustomMenuItem item, int msg, int x, int y)
     {
-        object[] args = { Message.Create(item.Handle, msg, IntPtr.Zero, (IntPtr)((y << 16) | (x & 0xFFFF))) };
+        // Packed as a 64-bit Windows does it: the two words, zero-extended.
+        object[] args = { Message.Create(item.Handle, msg, IntPtr.Zero, (IntPtr)(long)(uint)((y << 16) | (x & 0xFFFF))) };
         typeof(CustomMenuItem).GetMethod("DefWndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, args);
     }
 
@@ -130,6 +145,14 @@ public class ControlsTests
         Send(items[2], WM_LBUTTONUP, 10, y);
         Assert.Equal(new[] { c[0], c[1], c[2] }, orders.Last());
         Assert.Equal(2, orders.Count);
+
+        // A later drop on a half that sets no insert index leaves the order as it is.
+        items = menu.GetItemList();
+        y = items[2].Top + 10 - items[1].Top;
+        Send(items[1], WM_LBUTTONDOWN, 10, 10);
+        Send(items[1], WM_MOUSEMOVE, 10, y);
+        Send(items[1], WM_LBUTTONUP, 10, y);
+        Assert.Equal(new[] { c[0], c[1], c[2] }, orders.Last());
         form.Close();
     }
 
@@ -183,6 +206,10 @@ public class ControlsTests
 
         Ui.Mouse(item, "OnMouseMove", 100, 20);
         Assert.False(hint.Visible);
+        // The next hover's preview replaces this one, which is freed.
+        Ui.Mouse(item, "OnMouseMove", 20, 20);
+        Assert.NotSame(preview, ((PictureBox)hint.Controls[0]).Image);
+        Assert.Throws<ArgumentException>(() => preview.Width);
         form.Close();
     }
 
@@ -225,6 +252,7 @@ public class ControlsTests
 
         Assert.Equal(new[] { true, false, false }, groups.Select(g => g.IsExpand));
         Assert.Equal(new[] { 0, height, height + 20 }, groups.Select(g => g.Top));
+        Assert.Equal(new[] { height, 20, 20 }, groups.Select(g => g.Height));
         groups[1].IsExpand = true;
         Assert.Equal(new[] { false, true, false }, groups.Select(g => g.IsExpand));
         Assert.Equal(new[] { 0, 20, 20 + height }, groups.Select(g => g.Top));
@@ -260,6 +288,29 @@ public class ControlsTests
         Assert.Equal(Color.Red.ToArgb(), Ui.PixelOf(radio, 8, 12).ToArgb());
         radio.Enabled = false;
         Assert.Equal(Color.Gray.ToArgb(), Ui.PixelOf(radio, 8, 12).ToArgb());
+        form.Close();
+
+        // The text is drawn right of the image; an image that is not set is left out.
+        radio = new NewRadioButton { Size = new Size(100, 24), Text = "Burn", UnCheckRadioBtn = new ControlImageB(), checkRadioBtn = new ControlImageA { Normal = Ui.Plain(Color.Red, 16, 16) } };
+        form = Ui.Show(radio);
+        using (var shot = new Bitmap(100, 24))
+        {
+            radio.DrawToBitmap(shot, new Rectangle(0, 0, 100, 24));
+            Assert.Contains(Enumerable.Range(21, 40).SelectMany(x => Enumerable.Range(0, 24).Select(y => shot.GetPixel(x, y))), p => p.R + p.G + p.B < 150);
+        }
+        Ui.Mouse(radio, "OnMouseEnter", 8, 12);
+        radio.Checked = true;
+        Assert.Equal(radio.BackColor.ToArgb(), Ui.PixelOf(radio, 8, 12).ToArgb());
+        radio.checkRadioBtn = null;
+        Ui.PixelOf(radio, 8, 12);
+        Ui.Mouse(radio, "OnMouseLeave", 8, 12);
+        Ui.PixelOf(radio, 8, 12);
+        radio.Checked = false;
+        radio.UnCheckRadioBtn = null;
+        Ui.Mouse(radio, "OnMouseEnter", 8, 12);
+        Ui.PixelOf(radio, 8, 12);
+        radio.Enabled = false;
+        Assert.Equal(radio.BackColor.ToArgb(), Ui.PixelOf(radio, 8, 12).ToArgb());
         form.Close();
     }
 

@@ -455,7 +455,7 @@ namespace daltavik.Controls
             Bitmap bmpOriginal = new Bitmap(CustImag);
             Panel.Originalbmp = new Bitmap(bmpOriginal);
             Panel.ThumbnailPath = CustImag;
-            Panel.Thumbnail = new Bitmap(ScaleImg(bmpOriginal, 41, 40));
+            Panel.Thumbnail = ScaleImg(bmpOriginal, 41, 40);
             bmpOriginal.Dispose();
 
             Panel.Name = "Ca_" + ItemCount;
@@ -581,7 +581,7 @@ namespace daltavik.Controls
             {
                 if (MouseClick != null)
                     MouseClick(Panel.Caption);
-                Panel.BtnState = 2;
+                Panel.BtnState = 0;
                 setEnble();
             }
         }
@@ -783,6 +783,10 @@ namespace daltavik.Controls
 
                         if (ItemRect.Contains(DownP.X, DownP.Y))
                         {
+                            // On a new target the index starts at the dragged item's own, so a
+                            // half that sets none drops it where it was.
+                            if (DownPan != dragDownPan)
+                                PanLocation = Convert.ToInt32(Pan.Tag);
                             // Dragging upward (dragged Tag larger than the target Tag), a drop
                             // below the target inserts after it and a drop above inserts at its
                             // index. Example: item 4 over the upper half of item 1 gives
@@ -956,8 +960,8 @@ namespace daltavik.Controls
                 ItemCount--;
                 CustomMenuItem FocusItem = null;
                 // This search still sees the old Tags, because ChangSequence renumbers only
-                // afterwards. With index > 0 it finds the item that preceded the removed one,
-                // selects it and sends it to PlayStop.
+                // afterwards. With index > 0 it finds the item that preceded the removed one, with
+                // index 0 the one that followed it, selects it and sends it to PlayStop.
                 for (int j = 0; j < PanArrs.Length; j++)
                 {
                     if (index != 0 && Convert.ToInt32(PanArrs[j].Tag) == index - 1)
@@ -976,7 +980,7 @@ namespace daltavik.Controls
                             PlayStop(PlayPan.Caption);
                         }
                     }
-                    if (index == 0 && Convert.ToInt32(PanArrs[j].Tag) == index)
+                    if (index == 0 && Convert.ToInt32(PanArrs[j].Tag) == index + 1)
                     {
                         FocusItem = (CustomMenuItem)PanArrs[j];
                         this.CurrMenuItem = FocusItem;
@@ -1153,19 +1157,19 @@ namespace daltavik.Controls
         #region 媒体文件项鼠标离开
         /// <summary>
         /// A selected item (Panelstate 2) keeps its look when the pointer leaves or enters. Other
-        /// items switch between 0 (normal) and 1 (hover).
+        /// items switch between 0 (normal) and 1 (hover). Leaving any item hides the preview.
         /// </summary>
         private void PanelMouseLeave(object sender, EventArgs e)
         {
 
             CustomMenuItem Pan = (CustomMenuItem)sender;
+            HintPan.Visible = false;
             if (Convert.ToInt32(Pan.Panelstate) == 2)
             {
                 return;
             }
             Pan.Panelstate = 0;
             Pan.Invalidate();
-            HintPan.Visible = false;
 
 
         }
@@ -1314,16 +1318,20 @@ namespace daltavik.Controls
                 stringPointTime = new PointF(148, 5);
             }
             e.Graphics.DrawString(strTimes, drawFont, drawBrush1, stringPointTime);
+            drawFont.Dispose();
+            drawBrush.Dispose();
+            drawBrush1.Dispose();
             // Set here so PanelMouseMove hit-tests the same 41x40 box the thumbnail is drawn into.
             ThumRect = new Rectangle(5, 7, 41, 40);
 
             if (Pan.Thumbnail != null)
             {
-                e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.Black), ThumRect);
+                e.Graphics.FillRectangle(Brushes.Black, ThumRect);
 
                 e.Graphics.DrawImage(Pan.Thumbnail, 5, 7, 41, 40);
                 Pen DownPen = new Pen(Color.FromArgb(223, 226, 231), 1);
                 e.Graphics.DrawRectangle(DownPen, 5, 7, 40, 40);
+                DownPen.Dispose();
             }
             // Drop markers are a 3 px red bar along the top edge for DragState 1 and along the
             // bottom edge for DragState 2.
@@ -1332,10 +1340,12 @@ namespace daltavik.Controls
                 case 1:
                     SolidBrush DoSb = new SolidBrush(Color.Red);
                     e.Graphics.FillRectangle(DoSb, 0, 0, Pan.Width, 3);
+                    DoSb.Dispose();
                     break;
                 case 2:
                     SolidBrush DoSb1 = new SolidBrush(Color.Red);
                     e.Graphics.FillRectangle(DoSb1, 0, Pan.Height - 3, Pan.Width, 3);
+                    DoSb1.Dispose();
                     break;
                 default:
                     break;
@@ -1366,9 +1376,9 @@ namespace daltavik.Controls
                 int Ph = this.Height;
                 if (TempBmp.Width > TempBmp.Height)
                 {//宽大
-                    int w = width;
-                    int h = TempBmp.Height * width / TempBmp.Width;
-                    Rectangle Dest = new Rectangle(0, (height - h) / 2, w, h);//改变后大小
+                    int w = Math.Min(width, TempBmp.Width * height / TempBmp.Height);
+                    int h = TempBmp.Height * w / TempBmp.Width;
+                    Rectangle Dest = new Rectangle((width - w) / 2, (height - h) / 2, w, h);//改变后大小
                     gp.DrawImage(TempBmp, Dest, Sor, GraphicsUnit.Pixel);
                     gp.Dispose();
                     return Thum;
@@ -1441,30 +1451,44 @@ namespace daltavik.Controls
             Graphics gp = Graphics.FromImage(bmp);
             Pen RectPen = new Pen(Color.FromArgb(251, 140, 60), 1);
             gp1.DrawRectangle(RectPen, 0, 0, HintPan.Width - 1, HintPan.Height - 1);
+            RectPen.Dispose();
+            gp1.Dispose();
 
-            Bitmap bmp1 = new Bitmap(Resources.tshadowdownleft);
+            Bitmap bmp1 = Resources.tshadowdownleft;
             gp.DrawImage(bmp1, 0, HintPan.Height - bmp1.Height);
+            bmp1.Dispose();
 
-            bmp1 = new Bitmap(Resources.tshadowtopright);
+            bmp1 = Resources.tshadowtopright;
             gp.DrawImage(bmp1, HintPan.Width - bmp1.Width, 0);
+            bmp1.Dispose();
 
-            bmp1 = new Bitmap(Resources.tshadowdownright);
+            bmp1 = Resources.tshadowdownright;
             gp.DrawImage(bmp1, HintPan.Width - bmp1.Width, HintPan.Height - bmp1.Height);
+            bmp1.Dispose();
 
-            bmp1 = new Bitmap(Resources.tshadowdown);
+            bmp1 = Resources.tshadowdown;
             TextureBrush TB = new TextureBrush(bmp1);
             gp.FillRectangle(TB, 5, HintPan.Height - bmp1.Height, HintPan.Width - bmp1.Width - 9, 5);
+            TB.Dispose();
+            bmp1.Dispose();
 
-            bmp1 = new Bitmap(Resources.tshadowright);
+            bmp1 = Resources.tshadowright;
             TB = new TextureBrush(bmp1);
             gp.FillRectangle(TB, HintPan.Width - bmp1.Width, 5, 5, HintPan.Height - bmp1.Height - 5);
+            TB.Dispose();
+            bmp1.Dispose();
 
             bmp1 = new Bitmap(caption);
-            Bitmap bmp2 = new Bitmap(ScaleImg(bmp1, 118, 78));
+            Bitmap bmp2 = ScaleImg(bmp1, 118, 78);
+            bmp1.Dispose();
 
             gp.DrawImage(bmp2, 1, 1);
+            bmp2.Dispose();
             gp.Dispose();
+            Image oldPreview = pictureBox1.Image;
             pictureBox1.Image = bmp;
+            if (oldPreview != null)
+                oldPreview.Dispose();
         }
 
 
@@ -1513,6 +1537,7 @@ namespace daltavik.Controls
                     CustomMenuItem p1 = (CustomMenuItem)ctrl1;
                     widfiles = p1.Caption;
                     p1.Panelstate = 2;
+                    OldPanel = p1;
                     PanArrs[Convert.ToInt32(p.Tag)].Dispose();
                     deleteFilePath = p.Caption;
                     this.panelList.Controls.Remove(p);//删除选择的控件

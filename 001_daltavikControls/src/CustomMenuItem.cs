@@ -57,13 +57,13 @@ namespace daltavik.Controls
                 return (number >> 16) & 0xffff;
         }
         /// <summary>
-        /// Low words above 3000 are taken as negative x by subtracting 0xffff, so 65526 gives -9,
+        /// Low words above 3000 are taken as negative x by subtracting 0x10000, so 65526 gives -10,
         /// and an x beyond 3000 pixels cannot be reported as positive.
         /// </summary>
         private static int LoWord(int number)
         {
             if (((number & 0xffff) <= 0xffff) && ((number & 0xffff) > 3000))
-                return (number & 0xffff) - 0xffff;
+                return (number & 0xffff) - 0x10000;
             else
                 return (number & 0xffff);
         }
@@ -306,8 +306,8 @@ namespace daltavik.Controls
                 case WM_MOUSEMOVE:
                     if (b_MouseDown == true)
                     {
-                        cxClient = LoWord((int)m.LParam);
-                        cyClient = HiWord((int)m.LParam);
+                        cxClient = LoWord((int)m.LParam.ToInt64());
+                        cyClient = HiWord((int)m.LParam.ToInt64());
                         M = new Point(cxClient, cyClient);
                         M = this.PointToScreen(M);
                         // BackImg and B are set on button down, so drags report the snapshot and
@@ -323,14 +323,15 @@ namespace daltavik.Controls
                     if (MouDown != null) MouDown(this, MouScreen);
 
                     // The snapshot is taken at press time, so later repaints do not change the
-                    // dragged image.
+                    // dragged image. The previous press's drag has ended, so its snapshot is freed.
+                    if (BackImg != null) BackImg.Dispose();
                     BackImg = new Bitmap(this.Width, this.Height);
                     this.DrawToBitmap(BackImg, new Rectangle(0, 0, this.Width, this.Height));
                     break;
                 case WM_LBUTTONUP:
                     b_MouseDown = false;
                     ReleaseCapture();
-                    P = new Point(LoWord((int)m.LParam), HiWord((int)m.LParam));   //鼠标在自己客户区坐标
+                    P = new Point(LoWord((int)m.LParam.ToInt64()), HiWord((int)m.LParam.ToInt64()));   //鼠标在自己客户区坐标
                     Point MouseLocation = this.PointToScreen(P);
                     if (MouUp != null) MouUp(this, MouseLocation);
                     break;

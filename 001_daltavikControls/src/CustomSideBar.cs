@@ -129,6 +129,7 @@ namespace daltavik.Controls
                 if (!tempSideBar.Equals(sender))
                 {
                     tempSideBar .IsExpand = false;
+                    tempSideBar.Height = 20;
                     currentTop += 20;
                 }
                 else

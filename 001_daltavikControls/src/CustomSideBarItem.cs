@@ -259,6 +259,7 @@ namespace daltavik.Controls
             }
 
             e.Graphics.DrawString(this.Text, this.Font, Brushes.SteelBlue, 20, 3);
+            p0.Dispose();
 
 
         }

@@ -96,7 +96,7 @@ namespace daltavik.Controls.EditControls
 
         /// <summary>
         /// The background is filled over the clip area first, then one image is picked by Checked,
-        /// then Enabled, then hover and press.
+        /// then Enabled, then hover and press; an image that is not set is left out.
         /// </summary>
         protected override void OnPaint(PaintEventArgs pevent)
         {
@@ -106,14 +106,15 @@ namespace daltavik.Controls.EditControls
             Graphics grfx = pevent.Graphics;
             SolidBrush control = new SolidBrush(this.BackColor);
             grfx.FillRectangle(control, pevent.ClipRectangle);
+            control.Dispose();
 
             // Draw Button BackgroundP
             Point a;
             // The image is centred vertically and moved down one pixel: a 24-pixel control with a
             // 16-pixel image gives y = (24 - 16) / 2 + 1 = 5. The checked image uses the same
-            // offset, so both sets should be the same height. Without unchecked images, y falls
-            // back to 5.
-            if (UnCheckRadioBtn != null)
+            // offset, so both sets should be the same height. Without an unchecked normal image,
+            // y falls back to 5.
+            if (UnCheckRadioBtn != null && UnCheckRadioBtn.Normal != null)
                 a = new Point(0, (this.Height - UnCheckRadioBtn.Normal.Height) / 2 + 1);
             else
                 a = new Point(0, 5);
@@ -126,8 +127,11 @@ namespace daltavik.Controls.EditControls
                     if (IsEnter)
                     {
                         if (IsDown)
-                            grfx.DrawImage(this.UnCheckRadioBtn.MouseDown, a.X, a.Y);
-                        else
+                        {
+                            if (UnCheckRadioBtn != null && UnCheckRadioBtn.MouseDown != null)
+                                grfx.DrawImage(this.UnCheckRadioBtn.MouseDown, a.X, a.Y);
+                        }
+                        else if (UnCheckRadioBtn != null && UnCheckRadioBtn.MouseOn != null)
                             grfx.DrawImage(this.UnCheckRadioBtn.MouseOn, a.X, a.Y);
                     }
                     else if (UnCheckRadioBtn != null && UnCheckRadioBtn.Normal != null)
@@ -135,7 +139,7 @@ namespace daltavik.Controls.EditControls
                 }
                 else
                 {
-                    if (UnCheckRadioBtn.Disabled != null)
+                    if (UnCheckRadioBtn != null && UnCheckRadioBtn.Disabled != null)
                         grfx.DrawImage(this.UnCheckRadioBtn.Disabled, a.X, a.Y);
                 }
             }
@@ -146,16 +150,19 @@ namespace daltavik.Controls.EditControls
                     if (IsEnter)
                     {
                         if (IsDown)
-                            grfx.DrawImage(checkRadioBtn.MouseDown, a.X, a.Y);
-                        else
+                        {
+                            if (checkRadioBtn != null && checkRadioBtn.MouseDown != null)
+                                grfx.DrawImage(checkRadioBtn.MouseDown, a.X, a.Y);
+                        }
+                        else if (checkRadioBtn != null && checkRadioBtn.MouseOn != null)
                             grfx.DrawImage(checkRadioBtn.MouseOn, a.X, a.Y);
                     }
-                    else if (checkRadioBtn.Normal != null)
+                    else if (checkRadioBtn != null && checkRadioBtn.Normal != null)
                         grfx.DrawImage(checkRadioBtn.Normal, a.X, a.Y);
                 }
                 else
                 {
-                    if (checkRadioBtn.Disabled != null)
+                    if (checkRadioBtn != null && checkRadioBtn.Disabled != null)
                         grfx.DrawImage(checkRadioBtn.Disabled, a.X, a.Y);
                 }
             }
@@ -182,6 +189,8 @@ namespace daltavik.Controls.EditControls
                 MyGraphics.Dispose();
                 PointF drawPoint = re.Location;
                 drawPoint.X = re.X;
+                grfx.DrawString(dealStr, this.Font, brush, drawPoint);
+                brush.Dispose();
             }
         }
 
