@@ -83,6 +83,9 @@ public class PublicUntilityTests
         Assert.Equal(new[] { 2, -1 }, new[] { list.IndexOf("c"), list.IndexOf("") });
         Assert.Null(list[3]);
 
+        // A name that is not in the list is passed over.
+        list.Reordering(new[] { "missing", "b", "c" });
+        Assert.Equal(new[] { "b", "c", "a" }, list.GetData().Select(f => f.FileName));
         list.Reordering(new[] { "c", "a" });
         Assert.Equal(new[] { "c", "a", "b" }, list.GetData().Select(f => f.FileName));
         list.DeleteByFileName("a");
@@ -278,8 +281,8 @@ public class PublicUntilityTests
         Assert.Equal("01:02:05", new CustomMenu().returnFullTimes(3725));
         Assert.Equal("62.05", CustomMenu.returnMSTimes(3725));
         Assert.Equal("01:02:05", VideoPlay.FormatTime(3725000000L));
-        // Lengths count UTF-16 bytes.
-        Assert.Equal(new[] { "abc...", "abc" }, new[] { ParamLists.TrimString("abcdef", 6), ParamLists.TrimString("abc", 6) });
+        // ParamLists counts characters, VideoPlay UTF-16 bytes.
+        Assert.Equal(new[] { "abc...", "abc" }, new[] { ParamLists.TrimString("abcdef", 3), ParamLists.TrimString("abc", 3) });
         Assert.Equal("ab...", VideoPlay.TrimString("abcdef", 4));
         Assert.Equal(new[] { false, true }, new[] { "abc", "刻录abc" }.Select(ParamLists.CheckEncode));
         var label = new Label { Width = 40 };

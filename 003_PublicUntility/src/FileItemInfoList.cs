@@ -296,6 +296,8 @@ namespace PublicUntility
         /// <param name="fileNames">以指定顺序排列的文件名列表</param>
         public void Reordering(String[] fileNames)
         {
+            // A name that is not in the list takes no place.
+            int placed = 0;
             for (int i = 0; i < fileNames.Length; i++)
             {
                 for (int j = 0; j < _lstFileItemInfo.Count; j++)
@@ -304,7 +306,7 @@ namespace PublicUntility
                     {
                         FileItemInfo fileInfo = _lstFileItemInfo[j];
                         _lstFileItemInfo.RemoveAt(j);
-                        _lstFileItemInfo.Insert(i, fileInfo);
+                        _lstFileItemInfo.Insert(placed++, fileInfo);
 
                         break;
                     }

@@ -42,13 +42,15 @@ namespace PublicUntility
 			burnMedia.Type = MediaType.BURN_MEDIA_DYNAMIC;
 			_record.SetUpdate(callfunc);
 
-			// Lets a stop requested during recorder setup cancel before writing begins.
+			// Lets a stop requested during recorder setup cancel before writing begins. Burning is
+			// marked first, so a stop that comes after the check reaches the recorder.
+			_isBurning = true;
 			if (_isStop)
 			{
+				_isBurning = false;
 				return false;
 			}
 
-			_isBurning = true;
 			bool bRet = _record.Burn(volumeName);
 			_isBurning = false;
 

@@ -302,10 +302,16 @@ namespace PublicUntility
                     foreach (System.Diagnostics.Process p in procList)
                     {
                         // Only kills processes whose executable sits in this application's folder;
-                        // MainModule access failures are swallowed by the catch.
-                        if (p.MainModule.FileName == Application.StartupPath + "\\" + proName + ".exe")
+                        // a process whose MainModule can't be read is passed over.
+                        try
                         {
-                            p.Kill();
+                            if (p.MainModule.FileName == Application.StartupPath + "\\" + proName + ".exe")
+                            {
+                                p.Kill();
+                            }
+                        }
+                        catch
+                        {
                         }
                     }
                 }
@@ -329,17 +335,17 @@ namespace PublicUntility
             string dst = null;
             char[] c = src.ToCharArray();
 
-            // UTF-16 uses two bytes per char, so length counts bytes: 10 keeps five characters; an
-            // odd length leaves a half character that decodes as a replacement char.
+            // length counts ASCII characters; UTF-16 takes two bytes for each, so 5 keeps five
+            // characters and no cut splits one.
             byte[] bs = Encoding.Unicode.GetBytes(c);
 
-            if (Encoding.Unicode.GetByteCount(src) <= length)
+            if (Encoding.Unicode.GetByteCount(src) <= length * 2)
             {
                 dst = Encoding.Unicode.GetString(bs);
             }
             else
             {
-                dst = Encoding.Unicode.GetString(bs, 0, length) + "...";
+                dst = Encoding.Unicode.GetString(bs, 0, length * 2) + "...";
             }
 
 
@@ -428,8 +434,8 @@ namespace PublicUntility
                 {
                     foreach (string d in directories)
                     {
-                        // Recursion runs before the file copy, and File.Copy does not overwrite,
-                        // so an existing target file throws, is logged, and ends the copy.
+                        // Recursion runs before the file copy; an existing target file is
+                        // overwritten.
                         CopyFiles(d, varToDirectory + "\\" + Path.GetFileName(d));
                     }
                 }
@@ -438,7 +444,7 @@ namespace PublicUntility
                 {
                     foreach (string s in files)
                     {
-                        File.Copy(s, varToDirectory + "\\" + Path.GetFileName(s));
+                        File.Copy(s, varToDirectory + "\\" + Path.GetFileName(s), true);
 
                     }
                 }

@@ -38,6 +38,8 @@ namespace PublicUntility
             IntPtr stream = Marshal.StringToHGlobalUni(thumbnailFile);
 
             int ret = daltavik.Controls.ffPlayer.NativeMethods.GetMediaInfo2(_index, stream, out buffer, pos);
+            Marshal.FreeHGlobal(_index);
+            Marshal.FreeHGlobal(stream);
 
             if (ret==0 && File.Exists(thumbnailFile))
             {

@@ -34,7 +34,7 @@ namespace PublicUntility
 
         /// <summary>
         /// This unmanaged block holds _mediaItemsArrayNum MediaItem structs. It is allocated in
-        /// StartPlay and freed only when the state becomes Other.
+        /// StartPlay and freed when the state becomes Other or a new list has started playing.
         /// </summary>
         private IntPtr _pMediaItemsArray = IntPtr.Zero;
 
@@ -146,6 +146,7 @@ namespace PublicUntility
         {
             // -1 is returned if an exception is caught or if there is no list to resume.
             int returnValue = -1;
+            IntPtr previousItems = IntPtr.Zero;
             panelPlayer1 = pan1;
             panelPlayer2 = pan2;
 
@@ -154,8 +155,9 @@ namespace PublicUntility
 
                 if (mediaItems != null)
                 {
-                    // Each call with a non-null list allocates a new block without freeing the
-                    // previous one.
+                    // Each call with a non-null list allocates a new block; the previous one is
+                    // freed once the renderer plays the new one.
+                    previousItems = _pMediaItemsArray;
                     _mediaItemsArrayNum = mediaItems.Length;
                     // Example: for 3 items, the block size is 3 × Marshal.SizeOf(MediaItem).
                     int length = Marshal.SizeOf(typeof(MediaItem)) * _mediaItemsArrayNum;
@@ -206,6 +208,7 @@ namespace PublicUntility
                 // caller unchanged.
                 if (ret == 0)//成功播放
                 {
+                    Marshal.FreeHGlobal(previousItems);
                     // The handler is removed before it is added, so repeated StartPlay calls
                     // attach it only once.
                     this.PlayProgress.DragValueChanged -= new PlayProgressBar.DragValueChangedHandler(VideoTrack_TBar_DragValueChanged);

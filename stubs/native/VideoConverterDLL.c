@@ -182,6 +182,12 @@ void *VideoConverter_CreateConverterObj(void)
     return calloc(1, sizeof(Converter));
 }
 
+void *VideoConverter_DestoryObj(Converter *converter)
+{
+    free(converter);
+    return NULL;
+}
+
 int VideoConverter_AbortObj(Converter *converter)
 {
     if (converter) converter->aborted = 1;

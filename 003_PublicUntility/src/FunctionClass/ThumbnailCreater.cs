@@ -31,6 +31,7 @@ namespace PublicUntility.FunctionClass
 
         public bool StartCreate(FileItemInfo fileInfo)
         {
+            IntPtr convertOptionPtr = IntPtr.Zero, mediaItemPtr = IntPtr.Zero;
             try
             {
                 resetFolder(fileInfo.ScreenshotFolder);
@@ -73,7 +74,7 @@ namespace PublicUntility.FunctionClass
                 // size from it.
                 convertOption.cbSize = Marshal.SizeOf(convertOption);
 
-                IntPtr convertOptionPtr = Marshal.AllocHGlobal(convertOption.cbSize);
+                convertOptionPtr = Marshal.AllocHGlobal(convertOption.cbSize);
                 Marshal.StructureToPtr(convertOption, convertOptionPtr, true);
 
                 MediaItem mediaItem = fileInfo.MediaItem;
@@ -85,10 +86,10 @@ namespace PublicUntility.FunctionClass
                     mediaItem.MediaEndPos = mediaItem.MediaStartPos + 30L * 1000000L;
                 }
 
-                IntPtr mediaItemPtr = Marshal.AllocHGlobal(mediaItem.Cbsize);
+                mediaItemPtr = Marshal.AllocHGlobal(mediaItem.Cbsize);
                 Marshal.StructureToPtr(mediaItem, mediaItemPtr, false);
                 // A new converter is created on each call and its handle is kept so StopCreate can
-                // abort it from another thread.
+                // abort it from another thread; it is destroyed when the call ends.
                 _timeLineConverter = NativeMethods.VideoConverter_CreateConverterObj();
 
                 _isConverting = true;
@@ -107,6 +108,15 @@ namespace PublicUntility.FunctionClass
             catch (Exception ex)
             {
                 Trace.WriteLine("[Error] Failed to convert titles of a film, error:\n" + ex.Message);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(convertOptionPtr);
+                Marshal.FreeHGlobal(mediaItemPtr);
+                IntPtr converter = _timeLineConverter;
+                _timeLineConverter = IntPtr.Zero;
+                if (converter != IntPtr.Zero)
+                    NativeMethods.VideoConverter_DestoryObj(converter);
             }
 
             return false;
