@@ -34,7 +34,7 @@ namespace PublicUntility
         /// </summary>
         public long OuputTimeSecond
         {
-            get { return OuputTimeMillisecond / 1000000; }
+            get { return OuputTimeMillisecond / ffPlayer.NativeConstants.AV_TIME_BASE; }
         }
 
         /// <summary>

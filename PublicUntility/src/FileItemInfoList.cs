@@ -32,9 +32,9 @@ namespace PublicUntility
         /// </summary>
         public int AllDurationSeconds
         {
-            // Although named milliseconds, the total is divided by 1,000,000, so the units are
-            // microseconds; 90,000,000 gives 90 seconds.
-            get { return (int)(AllDurationMillisecond / 1000000L); }
+            // Although named milliseconds, the total is divided by AV_TIME_BASE (1,000,000), so the
+            // units are microseconds; 90,000,000 gives 90 seconds.
+            get { return (int)(AllDurationMillisecond / ffPlayer.NativeConstants.AV_TIME_BASE); }
         }
 
         public long AllDurationMillisecond

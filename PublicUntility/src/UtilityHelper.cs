@@ -118,19 +118,19 @@ namespace PublicUntility
             public string maskColor;
 
             public int videoNumber;
-            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.Struct, SizeConst = 12)]
+            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.Struct, SizeConst = MAX_BTN_VIDEO)]
             public ButtonInfo[] videoBTItem;
 
             public int textNumber;
-            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.Struct, SizeConst = 12)]
+            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.Struct, SizeConst = MAX_BTN_VIDEO)]
             public ButtonInfo[] textBTItem;
 
             [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.Struct, SizeConst = 3)]
             public ButtonInfo[] navBTItem;
 
-            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.Struct, SizeConst = 12)]
+            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.Struct, SizeConst = MAX_BTN_VIDEO)]
             public ButtonInfo[] videoBTItemBroadband;
-            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.Struct, SizeConst = 12)]
+            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.Struct, SizeConst = MAX_BTN_VIDEO)]
             public ButtonInfo[] textBTItemBroadband;
             [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.Struct, SizeConst = 3)]
             public ButtonInfo[] navBTItemBroadband;
@@ -168,11 +168,11 @@ namespace PublicUntility
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 512)]
             public string name;
             public int langCount;  // 多语言
-            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = 10)]
+            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = LANGCOUNT)]
             public IntPtr[] langName;
-            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = 10)]
+            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = LANGCOUNT)]
             public IntPtr[] displayName;
-            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = 10)]
+            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = LANGCOUNT)]
             public IntPtr[] desc;
 
 
@@ -188,7 +188,7 @@ namespace PublicUntility
             public int device;
 
             public int groupId;
-            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = 10)]
+            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = LANGCOUNT)]
             public IntPtr[] groupName;
 
             /// <summary>
@@ -201,7 +201,7 @@ namespace PublicUntility
 
         public struct ListItem
         {
-            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = 10)]
+            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = LANGCOUNT)]
             public IntPtr[] m_strName;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 512)]
             public string m_strValue;
@@ -217,9 +217,9 @@ namespace PublicUntility
             public int readyOnly;
             public int displayType;
             public int valueType;
-            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = 10)]
+            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = LANGCOUNT)]
             public IntPtr[] label;
-            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = 10)]
+            [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.SysUInt, SizeConst = LANGCOUNT)]
             public IntPtr[] desc;
             /// <summary>
             /// listItems points to listItemNum ListItem records.

@@ -315,8 +315,8 @@ namespace PublicUntility
             bool returnValue = false;
             // Times are in microseconds, and anything under 1,000,000 (1 s) is raised to 1 s.
             // Example: a seek to 0 goes to 1000000.
-            if (start_time < 1000000)
-                start_time = 1000000;
+            if (start_time < NativeConstants.AV_TIME_BASE)
+                start_time = NativeConstants.AV_TIME_BASE;
             if (this.PlayState != ParamLists.PlayerStatus.Play)
             {
                 // When not playing, this restarts the saved list on the panels that were last
@@ -501,7 +501,7 @@ namespace PublicUntility
         {
             // The input is in microseconds and is cut down to whole seconds. Example: 3725000000
             // gives 3725 s, which formats as 01:02:05.
-            int time = (int)(VideoTimeLength / 1000000);
+            int time = (int)(VideoTimeLength / NativeConstants.AV_TIME_BASE);
             int ih = 0;
             int im = 0;
             int ids = 0;

@@ -262,7 +262,7 @@ namespace daltavik.Controls
             // The native side keeps fade lengths in AV_TIME_BASE units of 1,000,000 per second,
             // while callers use whole seconds. The division truncates, so 2,500,000 reads back as
             // 2.
-            get { return (int)(m_fadeIn_len / 1000000L); }
+            get { return (int)(m_fadeIn_len / ffPlayer.NativeConstants.AV_TIME_BASE); }
             // The multiply is done in int before widening to long. Values above 2147 overflow
             // before the result is stored.
             set { m_fadeIn_len = value * 1000000; }
@@ -270,7 +270,7 @@ namespace daltavik.Controls
 
         public int FadeOut_length
         {
-            get { return (int)(m_fadeOut_len / 1000000L); }
+            get { return (int)(m_fadeOut_len / ffPlayer.NativeConstants.AV_TIME_BASE); }
             set { m_fadeOut_len = value * 1000000; }
         }
 
@@ -382,8 +382,8 @@ namespace daltavik.Controls
             winfo.water_W = item.CropW / 4;
             winfo.water_X = (item.CropW - winfo.water_W) / 2;
             winfo.water_Y = (item.CropH - winfo.water_H) / 2; //center;
-            // 128 matches DefaultTransparency, roughly half of the 0 to 255 range.
-            winfo.transparency = 128;
+            // DefaultTransparency is 128, roughly half of the 0 to 255 range.
+            winfo.transparency = ffPlayer.DefaultTransparency;
 
             ffPlayer.TextInfo font = winfo.fontInfo;
             font.fontColor = (uint)Color.White.ToArgb();
@@ -521,14 +521,14 @@ namespace daltavik.Controls
             /// This code shares the value 1025 with CM_IMAGE_CALLBACK, so a message handler cannot
             /// tell the two apart by message id alone.
             /// </summary>
-            public const int CM_FFDECODER_PLAY_END = (1024 + 1);
-            public const int CM_IMAGE_CALLBACK = (1024 + 1);
+            public const int CM_FFDECODER_PLAY_END = (WM_USER + 1);
+            public const int CM_IMAGE_CALLBACK = (WM_USER + 1);
             /// <summary>
             /// This is the time unit of decoder positions and fade lengths: microseconds, 1,000,000
             /// per second.
             /// </summary>
             public const long AV_TIME_BASE = 1000000;
-            public const int CM_FFDECODER_STOP = (1024 + 2);
+            public const int CM_FFDECODER_STOP = (WM_USER + 2);
             public const int WM_USER = 0x0400;
             public const int DECODER_STATUS_RUNING = 1;
 

@@ -79,11 +79,11 @@ namespace PublicUntility.FunctionClass
 
                 MediaItem mediaItem = fileInfo.MediaItem;
                 mediaItem.AudioDisable = 1;
-                // Positions are in microseconds here: 30L * 1000000L caps the clip at 30 seconds,
-                // so at one frame per ten seconds about three frames come out.
-                if (mediaItem.MediaEndPos - mediaItem.MediaStartPos > 30L * 1000000L)
+                // Positions are in microseconds here: 30L * AV_TIME_BASE caps the clip at 30
+                // seconds, so at one frame per ten seconds about three frames come out.
+                if (mediaItem.MediaEndPos - mediaItem.MediaStartPos > 30L * NativeConstants.AV_TIME_BASE)
                 {
-                    mediaItem.MediaEndPos = mediaItem.MediaStartPos + 30L * 1000000L;
+                    mediaItem.MediaEndPos = mediaItem.MediaStartPos + 30L * NativeConstants.AV_TIME_BASE;
                 }
 
                 mediaItemPtr = Marshal.AllocHGlobal(mediaItem.Cbsize);
