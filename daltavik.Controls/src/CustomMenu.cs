@@ -406,7 +406,7 @@ namespace daltavik.Controls
             }
             set
             {
-                fileLength = (value);
+                fileLength = value;
             }
         }
         //播放器暂停或开始
@@ -461,18 +461,17 @@ namespace daltavik.Controls
             Panel.Name = "Ca_" + ItemCount;
             Panel.Parent = panelList;
             Panel.Width = this.panelList.Width - 2;
-            Panel.Height = 54 + 0;
+            Panel.Height = 54;
             Panel.Left = 1;
             // Uses the same 56 px pitch as ChangSequence, with the first item starting at 1.
             // Example: the third item (index 2) gets Top 112.
             Panel.Top = ItemCount == 0 ? 1 : ItemCount * 54 + 2 * ItemCount;
             Panel.Caption = FilePath;
             Panel.FileDuration = FileDuration;
-            CustomMenuItem[] TemoryArr = new CustomMenuItem[] { Panel };
-            TemoryArr[0].Tag = ItemCount;
-            CustomMenuItem[] NewArr = new CustomMenuItem[PanArrs.Length + TemoryArr.Length];
+            Panel.Tag = ItemCount;
+            CustomMenuItem[] NewArr = new CustomMenuItem[PanArrs.Length + 1];
             PanArrs.CopyTo(NewArr, 0);
-            TemoryArr.CopyTo(NewArr, PanArrs.Length);
+            NewArr[PanArrs.Length] = Panel;
             PanArrs = NewArr;
             ItemCount++;
             ChangWidth();
@@ -508,7 +507,7 @@ namespace daltavik.Controls
             // this reason.
             if (ItemCount > 1)
             {
-                Control ctrl = panelList.Controls.Find("Ca_" + (0), true)[0];
+                Control ctrl = panelList.Controls.Find("Ca_0", true)[0];
                 CustomMenuItem pan = (CustomMenuItem)ctrl;
                 this.CurrMenuItem = pan;
                 pan.Panelstate = 2;
@@ -656,9 +655,7 @@ namespace daltavik.Controls
                 PanArrs[i].Top = 54 * i + 2 * i;
                 PanArrs[i].Tag = i;
                 PanArrs[i].Name = "Ca_" + i;
-
-                CustomMenuItem cus = PanArrs[i];
-                ffPlayer.NativeConstants.OpenFiles[i] = cus.Caption;
+                ffPlayer.NativeConstants.OpenFiles[i] = PanArrs[i].Caption;
             }
         }
         #endregion
@@ -774,7 +771,7 @@ namespace daltavik.Controls
                 // the pointer is in, and whether it moved down or up since the last call.
                 for (int i = 0; i < PanArrs.Length; i++)
                 {
-                    DownPan = (CustomMenuItem)PanArrs[i];
+                    DownPan = PanArrs[i];
                     if (DownPan != Pan)
                     {
                         Rectangle ItemRect = new Rectangle(DownPan.Left, DownPan.Top, DownPan.Width, DownPan.Height);
@@ -966,7 +963,7 @@ namespace daltavik.Controls
                 {
                     if (index != 0 && Convert.ToInt32(PanArrs[j].Tag) == index - 1)
                     {
-                        FocusItem = (CustomMenuItem)PanArrs[j];
+                        FocusItem = PanArrs[j];
                         this.CurrMenuItem = FocusItem;
                         FocusItem.Panelstate = 2;
                         FocusItem.Invalidate();
@@ -982,7 +979,7 @@ namespace daltavik.Controls
                     }
                     if (index == 0 && Convert.ToInt32(PanArrs[j].Tag) == index + 1)
                     {
-                        FocusItem = (CustomMenuItem)PanArrs[j];
+                        FocusItem = PanArrs[j];
                         this.CurrMenuItem = FocusItem;
                         FocusItem.Panelstate = 2;
                         FocusItem.Invalidate();
@@ -1125,7 +1122,7 @@ namespace daltavik.Controls
             // OldPanel.
             if (Convert.ToInt32(Pan.Tag) != 0)
             {
-                Control ctrl = panelList.Controls.Find("Ca_" + (0), true)[0];
+                Control ctrl = panelList.Controls.Find("Ca_0", true)[0];
                 CustomMenuItem pan = (CustomMenuItem)ctrl;
                 pan.Panelstate = 0;
                 pan.Invalidate();
@@ -1164,7 +1161,7 @@ namespace daltavik.Controls
 
             CustomMenuItem Pan = (CustomMenuItem)sender;
             HintPan.Visible = false;
-            if (Convert.ToInt32(Pan.Panelstate) == 2)
+            if (Pan.Panelstate == 2)
             {
                 return;
             }
@@ -1186,7 +1183,7 @@ namespace daltavik.Controls
         private void PanelMouseEnter(object sender, EventArgs e)
         {
             CustomMenuItem Pan = (CustomMenuItem)sender;
-            if (Convert.ToInt32(Pan.Panelstate) == 2)
+            if (Pan.Panelstate == 2)
             {
                 return;
             }
@@ -1223,7 +1220,7 @@ namespace daltavik.Controls
                 Pan.AudioStreamBtn.Location = new Point(55, 30);
             }
             Pan.AudioStreamBtn.ForeColor = ItemFontColor;
-            if (Convert.ToInt32(Pan.Panelstate) == 2)
+            if (Pan.Panelstate == 2)
             {
                 if (panelList.VerticalScroll.Visible)
                 {
@@ -1239,7 +1236,7 @@ namespace daltavik.Controls
             }
             else
             {
-                if (Convert.ToInt32(Pan.Panelstate) == 1)
+                if (Pan.Panelstate == 1)
                 {
                     if (panelList.VerticalScroll.Visible)
                     {
@@ -1253,7 +1250,7 @@ namespace daltavik.Controls
                     e.Graphics.DrawImage(this.EffectButtonImages.MouseEnter, EffectionButtonRect);
                     e.Graphics.DrawImage(this.AudioStreamButtonImages.MouseEnter, AudioStreamButtonRect);
                 }
-                if (Convert.ToInt32(Pan.Panelstate) == 0)
+                if (Pan.Panelstate == 0)
                 {
                     if (panelList.VerticalScroll.Visible)
                     {
@@ -1281,9 +1278,7 @@ namespace daltavik.Controls
             string ShorTemp = Path.GetExtension(Pan.Caption).ToUpper();
 
             string tempcopy = TempStr;
-            int TempInt = 0;
-
-            TempInt = 62;
+            int TempInt = 62;
             // The room for the name works out to TrimButtonRect.Left - 62, since this.Width
             // cancels out. That is 151 - 62 = 89 px without a scrollbar and 136 - 62 = 74 px with
             // one.
@@ -1299,10 +1294,9 @@ namespace daltavik.Controls
                 }
                 tempcopy = tempcopy + "..." + ShorTemp;
             }
-            string strTimes = string.Empty;
             // Convert.ToInt32 rounds to the nearest whole second, ties to even. So 59.5 s shows as
             // 00:01:00 and 58.5 s as 00:00:58.
-            strTimes = returnFullTimes(Convert.ToInt32(Pan.FileDuration));
+            string strTimes = returnFullTimes(Convert.ToInt32(Pan.FileDuration));
             lsGraphics.Dispose();
 
             PointF stringPoint = new PointF(55, 5);
@@ -1373,7 +1367,6 @@ namespace daltavik.Controls
             }
             else if (TempBmp.Width > width || TempBmp.Height > height)
             {
-                int Ph = this.Height;
                 if (TempBmp.Width > TempBmp.Height)
                 {//宽大
                     int w = Math.Min(width, TempBmp.Width * height / TempBmp.Height);
@@ -1517,7 +1510,7 @@ namespace daltavik.Controls
             string deleteFilePath = string.Empty;
             for (int i = 0; i < count; i++)
             {
-                Control ctrl = panelList.Controls.Find("Ca_" + (i), true)[0];
+                Control ctrl = panelList.Controls.Find("Ca_" + i, true)[0];
                 p = (CustomMenuItem)ctrl;//获得当前子控件
                 if (p.Panelstate == 2)//如果有选定的进度条做删除操作
                 {
@@ -1533,7 +1526,7 @@ namespace daltavik.Controls
                         else j = PanArrs.Length - 1;
                     }
 
-                    Control ctrl1 = panelList.Controls.Find("Ca_" + (j), true)[0];
+                    Control ctrl1 = panelList.Controls.Find("Ca_" + j, true)[0];
                     CustomMenuItem p1 = (CustomMenuItem)ctrl1;
                     widfiles = p1.Caption;
                     p1.Panelstate = 2;
@@ -1594,7 +1587,7 @@ namespace daltavik.Controls
             {
                 for (int i1 = 0; i1 < panelList.Controls.Count - 1; i1++)
                 {
-                    Control ctrl = panelList.Controls.Find("Ca_" + (i1), true)[0];
+                    Control ctrl = panelList.Controls.Find("Ca_" + i1, true)[0];
                     CustomMenuItem p = (CustomMenuItem)ctrl;//获得当前子控件
                     if (p.Panelstate == 2 && Convert.ToInt32(p.Tag) != 0)
                     {
@@ -1628,7 +1621,7 @@ namespace daltavik.Controls
             {
                 for (int i1 = 0; i1 < panelList.Controls.Count - 1; i1++)
                 {
-                    Control ctrl = panelList.Controls.Find("Ca_" + (i1), true)[0];
+                    Control ctrl = panelList.Controls.Find("Ca_" + i1, true)[0];
                     CustomMenuItem p = (CustomMenuItem)ctrl;//获得当前子控件
                     if (p.Panelstate == 2 && Convert.ToInt32(p.Tag) != PanArrs.Length - 1)
                     {
@@ -1674,7 +1667,7 @@ namespace daltavik.Controls
                 {
                     for (int i1 = 0; i1 < panelList.Controls.Count - 1; i1++)
                     {
-                        Control ctrl = panelList.Controls.Find("Ca_" + (i1), true)[0];
+                        Control ctrl = panelList.Controls.Find("Ca_" + i1, true)[0];
                         CustomMenuItem p = ctrl as CustomMenuItem;//获得当前子控件
                         if (p != null)
                         {
@@ -1778,7 +1771,7 @@ namespace daltavik.Controls
             {
                 try
                 {
-                    CustomMenuItem item = (CustomMenuItem)PanArrs[i];
+                    CustomMenuItem item = PanArrs[i];
                     if (item.Caption == FilePath)
                     {
                         return item;

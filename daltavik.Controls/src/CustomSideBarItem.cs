@@ -244,8 +244,6 @@ namespace daltavik.Controls
         void CustomSideBarItem_Paint(object sender, PaintEventArgs e)
         {
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
-            Pen p0 = new Pen(Color.FromArgb(215, 240, 255));
-            
             if (IsExpand)
             {
                 
@@ -259,7 +257,6 @@ namespace daltavik.Controls
             }
 
             e.Graphics.DrawString(this.Text, this.Font, Brushes.SteelBlue, 20, 3);
-            p0.Dispose();
 
 
         }

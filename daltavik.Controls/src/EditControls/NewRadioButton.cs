@@ -187,9 +187,7 @@ namespace daltavik.Controls.EditControls
                     dealStr = dealStr + "...";
                 }
                 MyGraphics.Dispose();
-                PointF drawPoint = re.Location;
-                drawPoint.X = re.X;
-                grfx.DrawString(dealStr, this.Font, brush, drawPoint);
+                grfx.DrawString(dealStr, this.Font, brush, re.Location);
                 brush.Dispose();
             }
         }
