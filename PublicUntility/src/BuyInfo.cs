@@ -127,11 +127,11 @@ namespace PublicUntility
                                             // For "setup-a123.exe" this takes "-a123"; dropping
                                             // the dash and the next character leaves "123", which
                                             // becomes "?affiliate=123".
-                                            string strSource = str_Installname.Substring(str_Installname.IndexOf('-'), System.Convert.ToInt32(str_Installname.LastIndexOf('.')) - System.Convert.ToInt32(str_Installname.LastIndexOf('-')));
-                                            if (regex.Match(strSource.Trim().Substring(2, strSource.Trim().Length - 2).ToString()).Success)
+                                            string strSource = str_Installname.Substring(str_Installname.IndexOf('-'), str_Installname.LastIndexOf('.') - str_Installname.LastIndexOf('-'));
+                                            if (regex.Match(strSource.Trim().Substring(2, strSource.Trim().Length - 2)).Success)
                                             {
                                                 bfefault = true;
-                                                strTempOutAiff = "?affiliate=" + strSource.Trim().Substring(2, strSource.Trim().Length - 2).ToString();
+                                                strTempOutAiff = "?affiliate=" + strSource.Trim().Substring(2, strSource.Trim().Length - 2);
                                             }
                                         }                                      
                                         // Without a usable affiliate, the tracking id becomes the

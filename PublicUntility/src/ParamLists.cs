@@ -230,7 +230,7 @@ namespace PublicUntility
 
             // Example: 3725 seconds gives 1 hour, 2 minutes and 5 seconds, shown as 01:02:05;
             // hours are not capped at 24.
-            paramHours = (int)Math.Floor((double)theSecond / (3600));
+            paramHours = (int)Math.Floor((double)theSecond / 3600);
             if (paramHours > 0)
             {
                 paramMinutes = (int)Math.Floor((double)(theSecond - paramHours * 3600) / 60);

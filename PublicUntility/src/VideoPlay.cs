@@ -165,8 +165,7 @@ namespace PublicUntility
 
                     for (int i = 0; i < mediaItems.Length; i++)
                     {
-                        MediaItem track;
-                        track = mediaItems[i];
+                        MediaItem track = mediaItems[i];
                         // The byte count of the name is passed as the length limit, so TrimString
                         // never cuts it and no "..." is added.
                         track.FileName = TrimString(mediaItems[i].FileName, Encoding.Unicode.GetByteCount(mediaItems[i].FileName));
@@ -395,11 +394,10 @@ namespace PublicUntility
         /// <returns></returns>
         public MediaItem getItem(int ArrayIndex)
         {
-            MediaItem _mediaItem = new MediaItem();
             // The index is not checked against _mediaItemsArrayNum. It must be within the list and
             // the list must still be allocated.
             IntPtr pMediaItemsArray = new IntPtr(_pMediaItemsArray.ToInt64() + Marshal.SizeOf(typeof(MediaItem)) * ArrayIndex);
-            _mediaItem = (MediaItem)Marshal.PtrToStructure(pMediaItemsArray, typeof(MediaItem));
+            MediaItem _mediaItem = (MediaItem)Marshal.PtrToStructure(pMediaItemsArray, typeof(MediaItem));
             
             return _mediaItem;
 
@@ -511,7 +509,7 @@ namespace PublicUntility
             // either way.
             if ((time % 3600) != 0)
             {
-                im = ((time) % 3600) / 60;
+                im = (time % 3600) / 60;
             }
             if ((time % 3600) % 60 != 0)
                 ids = ((time % 3600) % 60);

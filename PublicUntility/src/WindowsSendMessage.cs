@@ -57,10 +57,10 @@ namespace PublicUntility
             // lpData is valid only while this message is handled, so the bytes are copied out
             // before returning. The sender receives a Result of 0.
             COPYDATASTRUCT copyData = (COPYDATASTRUCT)m.GetLParam(typeof(COPYDATASTRUCT));
-            dwData = ((IntPtr)copyData.dwData).ToInt32();
+            dwData = copyData.dwData.ToInt32();
             lpdata = new byte[copyData.cbData];
             Marshal.Copy(copyData.lpData, lpdata, 0, copyData.cbData);
-            m.Result = (IntPtr)0;
+            m.Result = IntPtr.Zero;
         }
 
         [StructLayout(LayoutKind.Sequential)]
