@@ -66,7 +66,7 @@ namespace daltavik.Controls
 
         daltavik.Controls.win32.ImageDc _backDc;
         Bitmap bmp;
-        bool MousDonw = false;
+        bool isMouseDown = false;
         Point FLastPosition;
         Point FDragStart;
         public bool isClickEffection = true;
@@ -463,7 +463,7 @@ namespace daltavik.Controls
             Panel.Width = this.panelList.Width - 2;
             Panel.Height = 54;
             Panel.Left = 1;
-            // Uses the same 56 px pitch as ChangSequence, with the first item starting at 1.
+            // Uses the same 56 px pitch as ChangeSequence, with the first item starting at 1.
             // Example: the third item (index 2) gets Top 112.
             Panel.Top = ItemCount == 0 ? 1 : ItemCount * 54 + 2 * ItemCount;
             Panel.Caption = FilePath;
@@ -474,7 +474,7 @@ namespace daltavik.Controls
             NewArr[PanArrs.Length] = Panel;
             PanArrs = NewArr;
             ItemCount++;
-            ChangWidth();
+            ChangeWidth();
             Panel.MouseEnter += PanelMouseEnter;
             Panel.MouseLeave += PanelMouseLeave;
             Panel.MouseDown += PanelMouseDown;
@@ -484,10 +484,8 @@ namespace daltavik.Controls
             Panel.MouseClick += Ca_MouseClick;
             Panel.Paint += PanelPaint;
             Panel.Resize += PanelResize;
-            // Both events go to PanelMoudrp. The overload bound to each is chosen by that event's
-            // delegate signature.
             Panel.Moudrp += PanelMoudrp;
-            Panel.MouDown += PanelMoudrp;
+            Panel.MouDown += PanelMouDown;
             Panel.MouUp += PanelMouUp;
             Panel.AudioStreamChanged += Ca_AudioStreamChanged;
             if (OldPanel != null)
@@ -614,7 +612,7 @@ namespace daltavik.Controls
         /// The 18 px margin leaves room for the vertical scrollbar; without a scrollbar, items take
         /// the panel width minus 1.
         /// </summary>
-        private void ChangWidth()
+        private void ChangeWidth()
         {
             if (panelList.VerticalScroll.Visible)
             {
@@ -641,7 +639,7 @@ namespace daltavik.Controls
         /// Every Controls.Find("Ca_"+i) lookup depends on these names, and Find(...)[0] throws when
         /// a name is missing.
         /// </summary>
-        private void ChangSequence()
+        private void ChangeSequence()
         {
             // In an AutoScroll panel a child's Top is relative to the scrolled view. The scroll is
             // reset to the origin first so items are not placed offset by the current scroll
@@ -665,7 +663,7 @@ namespace daltavik.Controls
         /// Arms a drag. Only hsDragPending is kept, so the next move event of the pressed item
         /// opens the drag image.
         /// </summary>
-        private void PanelMoudrp(object sender, Point p)
+        private void PanelMouDown(object sender, Point p)
         {
             CustomMenuItem Pan = (CustomMenuItem)sender;
             FStates.Clear();
@@ -689,7 +687,7 @@ namespace daltavik.Controls
                     dragDownPan.DragState = 0;
                     dragDownPan.Invalidate();
 
-                    ChanegLocation(Pan, PanLocation);
+                    ChangeLocation(Pan, PanLocation);
                     ChangeNum();
                 }
                 DragForm.Close();
@@ -700,27 +698,27 @@ namespace daltavik.Controls
         /// old place, then renumbers. Example: moving index 1 to 3 turns [0,1,2,3,4] into
         /// [0,2,3,1,4]. Equal original and target Tags leave the order unchanged.
         /// </summary>
-        private void ChanegLocation(CustomMenuItem TempPan, int PanLocation)
+        private void ChangeLocation(CustomMenuItem TempPan, int PanLocation)
         {
-            int orignalId = Convert.ToInt32(TempPan.Tag);//原来所处的位置
+            int originalId = Convert.ToInt32(TempPan.Tag);//原来所处的位置
             int destinationId = Convert.ToInt32(dragDownPan.Tag);//拖放目的位置
-            if (orignalId < destinationId)
+            if (originalId < destinationId)
             {
-                for (int i = orignalId; i < PanLocation; i++)
+                for (int i = originalId; i < PanLocation; i++)
                 {
                     PanArrs[i] = PanArrs[i + 1];
                 }
                 PanArrs[PanLocation] = TempPan;
-                ChangSequence();
+                ChangeSequence();
             }
-            if (orignalId > destinationId)
+            if (originalId > destinationId)
             {
-                for (int i = orignalId; i > PanLocation; i--)
+                for (int i = originalId; i > PanLocation; i--)
                 {
                     PanArrs[i] = PanArrs[i - 1];
                 }
                 PanArrs[PanLocation] = TempPan;
-                ChangSequence();
+                ChangeSequence();
             }
             DragForm.Dispose();
             PanLocation = 0;
@@ -943,20 +941,20 @@ namespace daltavik.Controls
                 int index = Convert.ToInt32(OldPanel.Tag);
                 PanArrs[index].Dispose();
 
-                CustomMenuItem[] TemoryArr = new CustomMenuItem[PanArrs.Length - 1];
+                CustomMenuItem[] TempArr = new CustomMenuItem[PanArrs.Length - 1];
                 int k = 0;
                 for (int i = 0; i < PanArrs.Length; i++)
                 {
                     if (i != index)
                     {
-                        TemoryArr[k] = PanArrs[i];
+                        TempArr[k] = PanArrs[i];
                         k++;
                     }
                 }
-                PanArrs = TemoryArr;
+                PanArrs = TempArr;
                 ItemCount--;
                 CustomMenuItem FocusItem = null;
-                // This search still sees the old Tags, because ChangSequence renumbers only
+                // This search still sees the old Tags, because ChangeSequence renumbers only
                 // afterwards. With index > 0 it finds the item that preceded the removed one, with
                 // index 0 the one that followed it, selects it and sends it to PlayStop.
                 for (int j = 0; j < PanArrs.Length; j++)
@@ -992,8 +990,8 @@ namespace daltavik.Controls
                         }
                     }
                 }
-                ChangSequence();
-                ChangWidth();
+                ChangeSequence();
+                ChangeWidth();
             }
         }
         #endregion
@@ -1067,7 +1065,7 @@ namespace daltavik.Controls
                 // effect button routes it to PlayEffection.
                 isClickEffection = false;
                 toolTip1.Active = false;
-                if (!MousDonw)
+                if (!isMouseDown)
                 {
                     Pan.Cursor = Cursors.Hand;
                     if (Pan.BtnState != 1)
@@ -1081,7 +1079,7 @@ namespace daltavik.Controls
             {
                 isClickEffection = true;
                 toolTip1.Active = false;
-                if (!MousDonw)
+                if (!isMouseDown)
                 {
                     Pan.Cursor = Cursors.Hand;
                     if (Pan.BtnState != 1)
@@ -1134,7 +1132,7 @@ namespace daltavik.Controls
             }
             Pan.Invalidate();
             OldPanel = Pan;
-            MousDonw = true;
+            isMouseDown = true;
         }
         #endregion
 
@@ -1145,7 +1143,7 @@ namespace daltavik.Controls
         private void PanelMouseUp(object sender, EventArgs e)
         {
             CustomMenuItem Pan = (CustomMenuItem)sender;
-            MousDonw = false;
+            isMouseDown = false;
             Pan.Invalidate();
             this.ScrollControlIntoView(Pan);
         }
@@ -1354,14 +1352,14 @@ namespace daltavik.Controls
         /// </summary>
         private Bitmap ScaleImg(Bitmap TempBmp, int width, int height)
         {
-            Rectangle Sor = new Rectangle(0, 0, TempBmp.Width, TempBmp.Height);//原图大小
+            Rectangle Source = new Rectangle(0, 0, TempBmp.Width, TempBmp.Height);//原图大小
             Bitmap Thum = new Bitmap(width, height);
             Graphics gp = Graphics.FromImage(Thum);
             gp.SmoothingMode = SmoothingMode.AntiAlias;
             if (TempBmp.Width < width && TempBmp.Height < height)
             {
                 Rectangle Dest = new Rectangle((width - TempBmp.Width) / 2, (height - TempBmp.Height) / 2, TempBmp.Width, TempBmp.Height);//改变后大小
-                gp.DrawImage(TempBmp, Dest, Sor, GraphicsUnit.Pixel);
+                gp.DrawImage(TempBmp, Dest, Source, GraphicsUnit.Pixel);
                 gp.Dispose();
                 return Thum;
             }
@@ -1372,7 +1370,7 @@ namespace daltavik.Controls
                     int w = Math.Min(width, TempBmp.Width * height / TempBmp.Height);
                     int h = TempBmp.Height * w / TempBmp.Width;
                     Rectangle Dest = new Rectangle((width - w) / 2, (height - h) / 2, w, h);//改变后大小
-                    gp.DrawImage(TempBmp, Dest, Sor, GraphicsUnit.Pixel);
+                    gp.DrawImage(TempBmp, Dest, Source, GraphicsUnit.Pixel);
                     gp.Dispose();
                     return Thum;
                 }
@@ -1383,7 +1381,7 @@ namespace daltavik.Controls
                         int w = TempBmp.Width * height / TempBmp.Height;
                         int h = height;
                         Rectangle Dest = new Rectangle((width - w) / 2, 0, w, h);//改变后大小
-                        gp.DrawImage(TempBmp, Dest, Sor, GraphicsUnit.Pixel);
+                        gp.DrawImage(TempBmp, Dest, Source, GraphicsUnit.Pixel);
                         gp.Dispose();
                         return Thum;
                     }
@@ -1397,7 +1395,7 @@ namespace daltavik.Controls
                             int w = height;
                             int h = height;
                             Rectangle Dest = new Rectangle((width - w) / 2, 0, w, h);//改变后大小
-                            gp.DrawImage(TempBmp, Dest, Sor, GraphicsUnit.Pixel);
+                            gp.DrawImage(TempBmp, Dest, Source, GraphicsUnit.Pixel);
                             gp.Dispose();
                             return Thum;
                         }
@@ -1502,7 +1500,7 @@ namespace daltavik.Controls
         /// </summary>
         public void ClearFile_Btn_Click(object sender, EventArgs e)
         {
-            string widfiles = "";
+            string newFilePath = "";
             // panelList holds the items plus HintPan, so one less than its child count is the
             // number of items.
             count = panelList.Controls.Count - 1;
@@ -1528,7 +1526,7 @@ namespace daltavik.Controls
 
                     Control ctrl1 = panelList.Controls.Find("Ca_" + j, true)[0];
                     CustomMenuItem p1 = (CustomMenuItem)ctrl1;
-                    widfiles = p1.Caption;
+                    newFilePath = p1.Caption;
                     p1.Panelstate = 2;
                     OldPanel = p1;
                     PanArrs[Convert.ToInt32(p.Tag)].Dispose();
@@ -1547,7 +1545,7 @@ namespace daltavik.Controls
                     }
                     PanArrs = TempArr;
                     // When the remaining items fit without a scrollbar, each width grows by 17 px.
-                    // That is the difference between the 18 px and 1 px margins in ChangWidth.
+                    // That is the difference between the 18 px and 1 px margins in ChangeWidth.
                     if (PanArrs.Length != 0 && PanArrs.Length * 54 <= panelList.Height)
                     {
                         if (PanArrs[0].Width<panelList.Width - 2)
@@ -1560,7 +1558,7 @@ namespace daltavik.Controls
                         }
                         
                     }
-                    ChangSequence();
+                    ChangeSequence();
                     i = 0;
                     count = panelList.Controls.Count - 1;
                     p1.Invalidate();
@@ -1569,7 +1567,7 @@ namespace daltavik.Controls
             }
             // Raised even when nothing was selected, in which case both paths are empty strings.
             if (ClearFile != null)
-                ClearFile(deleteFilePath, widfiles);
+                ClearFile(deleteFilePath, newFilePath);
             setEnble();
         }
         #endregion
@@ -1577,7 +1575,7 @@ namespace daltavik.Controls
         public delegate void _MoveUp();
         public event _MoveUp MoveUp;
         /// <summary>
-        /// Swaps the selected item with the one above it in PanArrs, then ChangSequence renumbers
+        /// Swaps the selected item with the one above it in PanArrs, then ChangeSequence renumbers
         /// Tags, Names and Tops. The first item never moves up. Only one swap happens per click,
         /// because renumbering changes the names the loop looks up.
         /// </summary>
@@ -1595,7 +1593,7 @@ namespace daltavik.Controls
                         CustomMenuItem p1 = (CustomMenuItem)ctrl1;
                         PanArrs[Convert.ToInt32(p.Tag) - 1] = p;
                         PanArrs[Convert.ToInt32(p.Tag)] = p1;
-                        ChangSequence();
+                        ChangeSequence();
                         break;
                     }
                 }
@@ -1629,7 +1627,7 @@ namespace daltavik.Controls
                         CustomMenuItem p1 = (CustomMenuItem)ctrl1;
                         PanArrs[Convert.ToInt32(p.Tag) + 1] = p;
                         PanArrs[Convert.ToInt32(p.Tag)] = p1;
-                        ChangSequence();
+                        ChangeSequence();
                         break;
                     }
                 }

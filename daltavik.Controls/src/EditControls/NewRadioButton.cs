@@ -109,15 +109,15 @@ namespace daltavik.Controls.EditControls
             control.Dispose();
 
             // Draw Button BackgroundP
-            Point a;
+            Point imageLocation;
             // The image is centred vertically and moved down one pixel: a 24-pixel control with a
             // 16-pixel image gives y = (24 - 16) / 2 + 1 = 5. The checked image uses the same
             // offset, so both sets should be the same height. Without an unchecked normal image,
             // y falls back to 5.
             if (UnCheckRadioBtn != null && UnCheckRadioBtn.Normal != null)
-                a = new Point(0, (this.Height - UnCheckRadioBtn.Normal.Height) / 2 + 1);
+                imageLocation = new Point(0, (this.Height - UnCheckRadioBtn.Normal.Height) / 2 + 1);
             else
-                a = new Point(0, 5);
+                imageLocation = new Point(0, 5);
             if (!this.Checked)
             {
                 if (this.Enabled)
@@ -129,18 +129,18 @@ namespace daltavik.Controls.EditControls
                         if (IsDown)
                         {
                             if (UnCheckRadioBtn != null && UnCheckRadioBtn.MouseDown != null)
-                                grfx.DrawImage(this.UnCheckRadioBtn.MouseDown, a.X, a.Y);
+                                grfx.DrawImage(this.UnCheckRadioBtn.MouseDown, imageLocation.X, imageLocation.Y);
                         }
                         else if (UnCheckRadioBtn != null && UnCheckRadioBtn.MouseOn != null)
-                            grfx.DrawImage(this.UnCheckRadioBtn.MouseOn, a.X, a.Y);
+                            grfx.DrawImage(this.UnCheckRadioBtn.MouseOn, imageLocation.X, imageLocation.Y);
                     }
                     else if (UnCheckRadioBtn != null && UnCheckRadioBtn.Normal != null)
-                        grfx.DrawImage(this.UnCheckRadioBtn.Normal, a.X, a.Y);
+                        grfx.DrawImage(this.UnCheckRadioBtn.Normal, imageLocation.X, imageLocation.Y);
                 }
                 else
                 {
                     if (UnCheckRadioBtn != null && UnCheckRadioBtn.Disabled != null)
-                        grfx.DrawImage(this.UnCheckRadioBtn.Disabled, a.X, a.Y);
+                        grfx.DrawImage(this.UnCheckRadioBtn.Disabled, imageLocation.X, imageLocation.Y);
                 }
             }
             else
@@ -152,18 +152,18 @@ namespace daltavik.Controls.EditControls
                         if (IsDown)
                         {
                             if (checkRadioBtn != null && checkRadioBtn.MouseDown != null)
-                                grfx.DrawImage(checkRadioBtn.MouseDown, a.X, a.Y);
+                                grfx.DrawImage(checkRadioBtn.MouseDown, imageLocation.X, imageLocation.Y);
                         }
                         else if (checkRadioBtn != null && checkRadioBtn.MouseOn != null)
-                            grfx.DrawImage(checkRadioBtn.MouseOn, a.X, a.Y);
+                            grfx.DrawImage(checkRadioBtn.MouseOn, imageLocation.X, imageLocation.Y);
                     }
                     else if (checkRadioBtn != null && checkRadioBtn.Normal != null)
-                        grfx.DrawImage(checkRadioBtn.Normal, a.X, a.Y);
+                        grfx.DrawImage(checkRadioBtn.Normal, imageLocation.X, imageLocation.Y);
                 }
                 else
                 {
                     if (checkRadioBtn != null && checkRadioBtn.Disabled != null)
-                        grfx.DrawImage(checkRadioBtn.Disabled, a.X, a.Y);
+                        grfx.DrawImage(checkRadioBtn.Disabled, imageLocation.X, imageLocation.Y);
                 }
             }
             // The text area starts at x 21, leaving room for the image; a 100-pixel control gives
@@ -174,20 +174,20 @@ namespace daltavik.Controls.EditControls
                 string s = this.Text;
                 SizeF sf = grfx.MeasureString(s, this.Font);
                 SolidBrush brush = new SolidBrush(Color.Black);
-                Rectangle re = new Rectangle(21, (int)((this.Height - sf.Height) / 2), this.Width - 21, (int)sf.Height);
+                Rectangle textRect = new Rectangle(21, (int)((this.Height - sf.Height) / 2), this.Width - 21, (int)sf.Height);
                 string dealStr = s;
-                if (sf.Width > re.Width)
+                if (sf.Width > textRect.Width)
                 {
                     // Characters are dropped until the text plus "..." fits. The loop stops at an
                     // empty string, so text that cannot fit at all becomes "...".
-                    while (MyGraphics.MeasureString(dealStr + "...", this.Font).Width > re.Width && dealStr != "")
+                    while (MyGraphics.MeasureString(dealStr + "...", this.Font).Width > textRect.Width && dealStr != "")
                     {
                         dealStr = dealStr.Remove(dealStr.Length - 1);
                     }
                     dealStr = dealStr + "...";
                 }
                 MyGraphics.Dispose();
-                grfx.DrawString(dealStr, this.Font, brush, re.Location);
+                grfx.DrawString(dealStr, this.Font, brush, textRect.Location);
                 brush.Dispose();
             }
         }
