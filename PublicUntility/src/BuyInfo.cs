@@ -33,10 +33,10 @@ namespace PublicUntility
         const string Buy_Regedit_KeyName = "reg";
         const string Buy_Setting_KeyName = "setting";
 
-        const string PRUCHASE_LINK_VIDEO = "https://www.regnow.com/checkout/cart/new/";
-        const string PRUCHASE_LINK_VIDEO_H = @"https://usd.swreg.org/cgi-bin/s.cgi?s=";
+        const string PURCHASE_LINK_VIDEO = "https://www.regnow.com/checkout/cart/new/";
+        const string PURCHASE_LINK_VIDEO_H = @"https://usd.swreg.org/cgi-bin/s.cgi?s=";
 
-        static string TempOutAiffStr = "";
+        static string TempOutAffiliateStr = "";
 
         /// <summary>
         /// 获取购买链接
@@ -72,8 +72,8 @@ namespace PublicUntility
                 // the registry is not read.
                 if (ReleaseInfo.ProductType.ToLower().Equals("cus"))
                 {
-                    TempOutAiffStr = "?affiliate=" + ReleaseInfo.AgentNo;
-                    payLinkAddress = PRUCHASE_LINK_VIDEO + ReleaseInfo.VendorID + "-" + ReleaseInfo.ProductID + TempOutAiffStr + "&" + prefixLinkID;
+                    TempOutAffiliateStr = "?affiliate=" + ReleaseInfo.AgentNo;
+                    payLinkAddress = PURCHASE_LINK_VIDEO + ReleaseInfo.VendorID + "-" + ReleaseInfo.ProductID + TempOutAffiliateStr + "&" + prefixLinkID;
                 }
                 else
                 {
@@ -102,13 +102,13 @@ namespace PublicUntility
                         }
                         else
                         {
-                            payLinkAddress = PRUCHASE_LINK_VIDEO + ReleaseInfo.VendorID + "-" + ReleaseInfo.ProductID;
+                            payLinkAddress = PURCHASE_LINK_VIDEO + ReleaseInfo.VendorID + "-" + ReleaseInfo.ProductID;
                             // The affiliate comes from the installer file name in InstallName
                             // under the setting key. Only a value that starts with a quoted path
                             // is parsed.
                             string str_Installname = RK_Cu.GetRegVal(@"Software"
                                 + @"\" + ReleaseInfo.CompanyName + @"\" + ReleaseInfo.RegistryName + @"\" + Buy_Setting_KeyName, Buy_InstallName_Key_Str, Buy_InstallName);
-                            string strTempOutAiff = string.Empty;
+                            string strTempOutAffiliate = string.Empty;
                             if (!string.IsNullOrEmpty(str_Installname))
                             {
 
@@ -120,7 +120,7 @@ namespace PublicUntility
                                     {
                                         str_Installname = str_Installname.Substring(1, nindex - 1);
                                         str_Installname = Path.GetFileName(str_Installname);
-                                        bool bfefault = false;
+                                        bool hasAffiliate = false;
                                         if (str_Installname.Contains('-'))
                                         {
 
@@ -130,15 +130,15 @@ namespace PublicUntility
                                             string strSource = str_Installname.Substring(str_Installname.IndexOf('-'), str_Installname.LastIndexOf('.') - str_Installname.LastIndexOf('-'));
                                             if (regex.Match(strSource.Trim().Substring(2, strSource.Trim().Length - 2)).Success)
                                             {
-                                                bfefault = true;
-                                                strTempOutAiff = "?affiliate=" + strSource.Trim().Substring(2, strSource.Trim().Length - 2);
+                                                hasAffiliate = true;
+                                                strTempOutAffiliate = "?affiliate=" + strSource.Trim().Substring(2, strSource.Trim().Length - 2);
                                             }
                                         }                                      
                                         // Without a usable affiliate, the tracking id becomes the
                                         // first query parameter.
-                                        if (bfefault)
+                                        if (hasAffiliate)
                                         {
-                                            payLinkAddress = payLinkAddress + strTempOutAiff + "&" + prefixLinkID;
+                                            payLinkAddress = payLinkAddress + strTempOutAffiliate + "&" + prefixLinkID;
                                         }
                                         else
                                         {
@@ -169,7 +169,7 @@ namespace PublicUntility
             {
                 // VendorID appears twice, after s= and as the prefix of the p= product code. The
                 // fixed q, v and d values come before the tracking id.
-                payLinkAddress = PRUCHASE_LINK_VIDEO_H + ReleaseInfo.VendorID + "&p=" + ReleaseInfo.VendorID + "-" + ReleaseInfo.ProductID
+                payLinkAddress = PURCHASE_LINK_VIDEO_H + ReleaseInfo.VendorID + "&p=" + ReleaseInfo.VendorID + "-" + ReleaseInfo.ProductID
                     + "&q=1&v=0&d=0&" + prefixLinkID;
             }
             return payLinkAddress;

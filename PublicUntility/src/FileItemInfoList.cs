@@ -14,7 +14,7 @@ namespace PublicUntility
     public class FileItemInfoList
     {
         //本盘文件总容量大小
-        private long _allFIleSize = 0;
+        private long _allFileSize = 0;
 
         //视频文件列表
         private List<FileItemInfo> _lstFileItemInfo = new List<FileItemInfo>();
@@ -56,7 +56,7 @@ namespace PublicUntility
         /// </summary>
         public long AllSize
         {
-            get { return _allFIleSize; }
+            get { return _allFileSize; }
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace PublicUntility
         /// </summary>
         public void calcFileSize()
         {
-            _allFIleSize = AllDurationSeconds * 35L * 1000000L / 60 + 20L * 1000000L * Count;
+            _allFileSize = AllDurationSeconds * 35L * 1000000L / 60 + 20L * 1000000L * Count;
 
             if (AllSizeChanged != null)
                 AllSizeChanged(this, EventArgs.Empty);

@@ -24,10 +24,10 @@ namespace PublicUntility
 
 			IBurnCD burnCD = IBurnCD.CreateInstance();
 
-			List<String> recoders = burnCD.GetRecorderList();
-			for (int i = 0; i < recoders.Count; i++)
+			List<String> recorders = burnCD.GetRecorderList();
+			for (int i = 0; i < recorders.Count; i++)
 			{   //获取所有刻录机
-				Trace.WriteLine("[Info] The recorder name(" + i + ") is " + recoders[i] + ".");
+				Trace.WriteLine("[Info] The recorder name(" + i + ") is " + recorders[i] + ".");
 			}
 
 			_record = burnCD.GetRecorder(letter);

@@ -150,17 +150,17 @@ namespace PublicUntility
             //Judge the disc
             bool isDiscBlank = false;
             // These out-values are only meaningful after Rec_GetDiscInfoEx returns 1.
-            bool IsDiscable = false;
+            bool isDiscWriteable = false;
             int DiscType = 0;
             ulong DiscRemainCapability = 0;
-            if (Rec_GetDiscInfoEx(ref isDiscBlank, ref IsDiscable, ref DiscType, ref DiscRemainCapability) != 1)
+            if (Rec_GetDiscInfoEx(ref isDiscBlank, ref isDiscWriteable, ref DiscType, ref DiscRemainCapability) != 1)
             {
                 MessageBox.Show("Get disc information failed, please retry!", "Information", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
             // DiscRemainCapability is unsigned, so "<= 0" is true only when it equals 0. A
             // writable but full disc is rejected the same way as a read-only one.
-            if (!IsDiscable || DiscRemainCapability <= 0)
+            if (!isDiscWriteable || DiscRemainCapability <= 0)
             {
                 MessageBox.Show("Can't write to disc, insert a writable disc to continue.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;

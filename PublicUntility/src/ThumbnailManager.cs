@@ -34,12 +34,12 @@ namespace PublicUntility
             string thumbnailFile = ParamLists.ConvertPath + DateTime.Now.ToString("yyyyMMddhhmmssffff") + ".bmp";
             IntPtr buffer = IntPtr.Zero;
 
-            IntPtr _index = Marshal.StringToHGlobalUni(fileName);
-            IntPtr stream = Marshal.StringToHGlobalUni(thumbnailFile);
+            IntPtr fileNamePtr = Marshal.StringToHGlobalUni(fileName);
+            IntPtr thumbnailFilePtr = Marshal.StringToHGlobalUni(thumbnailFile);
 
-            int ret = daltavik.Controls.ffPlayer.NativeMethods.GetMediaInfo2(_index, stream, out buffer, pos);
-            Marshal.FreeHGlobal(_index);
-            Marshal.FreeHGlobal(stream);
+            int ret = daltavik.Controls.ffPlayer.NativeMethods.GetMediaInfo2(fileNamePtr, thumbnailFilePtr, out buffer, pos);
+            Marshal.FreeHGlobal(fileNamePtr);
+            Marshal.FreeHGlobal(thumbnailFilePtr);
 
             if (ret==0 && File.Exists(thumbnailFile))
             {

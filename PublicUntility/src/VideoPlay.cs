@@ -185,24 +185,24 @@ namespace PublicUntility
                     }
                 }
 
-                IntPtr isPlay;
+                IntPtr mirrorHandle;
                 int w, h;
                 // With no mirror panel, the renderer gets a null handle and a zero size.
                 if (pan2 == null)
                 {
-                    isPlay = IntPtr.Zero;
+                    mirrorHandle = IntPtr.Zero;
                     w = 0;
                     h = 0;
                 }
                 else
                 {
-                    isPlay = pan2.Handle;
+                    mirrorHandle = pan2.Handle;
                     w = pan2.Width;
                     h = pan2.Height;
                 }
 
                 int ret = NativeMethods.VideoConverter_Render(_pMediaItemsArray, pan1.Handle, pan1.Width, pan1.Height,
-                   _mediaItemsArrayNum, isPlay, w, h);
+                   _mediaItemsArrayNum, mirrorHandle, w, h);
                 // The native renderer returns 0 on success. Any other value is passed back to the
                 // caller unchanged.
                 if (ret == 0)//成功播放
@@ -380,9 +380,9 @@ namespace PublicUntility
                 if (!isWater)
                 {
                    
-                    WatermarkInfo sss = mediaItem.WaterMarkInfo;
-                    sss.m_changed_flag = _mediaItem.WaterMarkInfo.m_changed_flag;
-                    mediaItem.WaterMarkInfo = sss;
+                    WatermarkInfo watermark = mediaItem.WaterMarkInfo;
+                    watermark.m_changed_flag = _mediaItem.WaterMarkInfo.m_changed_flag;
+                    mediaItem.WaterMarkInfo = watermark;
                 }
                 Marshal.StructureToPtr(mediaItem, pMediaItemsArray, false);
             }
