@@ -25,7 +25,7 @@ namespace PublicUntility
         /// </summary>
         public long OuputTimeMillisecond
         {
-            // Throws NullReferenceException while MediaItem is unset.
+            // MediaItem is a struct, so while it is unset both positions are 0 and so is this.
             get { return _mediaItem.MediaEndPos - _mediaItem.MediaStartPos; }
         }
 
